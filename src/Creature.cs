@@ -44,7 +44,7 @@ public class Creature : MonoBehaviour
 
             if (planet.atmosphere)
             {
-                if ((rigid.transform.position - transform.position).magnitude < planet.atmosphere.transform.lossyScale.x * 10)
+                if ((planet.transform.position - transform.position).magnitude < planet.atmosphere.transform.lossyScale.x * 10)
                 {
                     rigid.drag = planet.GetComponent<Planet>().atmosphereThickness * 0.01f * planet.mass / gravity.sqrMagnitude;
                 }

@@ -41,16 +41,14 @@ public class PlanetSpawner : MonoBehaviour
         {
             if (Random.Range(0, 100f) < 70f)
             {
-                // The int overload of Random.Range excludes its upper bound, so the last consonant
-                // and vowel are never chosen.
-                nameParticles[i] = consonants[Random.Range(0, consonants.Length - 1)] +
-                                    vowels[Random.Range(0, vowels.Length - 1)] +
-                                    consonants[Random.Range(0, consonants.Length - 1)];
+                nameParticles[i] = consonants[Random.Range(0, consonants.Length)] +
+                                    vowels[Random.Range(0, vowels.Length)] +
+                                    consonants[Random.Range(0, consonants.Length)];
             }
             else
             {
-                nameParticles[i] = consonants[Random.Range(0, consonants.Length - 1)] +
-                                    vowels[Random.Range(0, vowels.Length - 1)];
+                nameParticles[i] = consonants[Random.Range(0, consonants.Length)] +
+                                    vowels[Random.Range(0, vowels.Length)];
             }
         }
 
@@ -70,14 +68,14 @@ public class PlanetSpawner : MonoBehaviour
             {
                 if (Random.Range(0, 100f) < 15f)
                 {
-                    planetName += vowels[Random.Range(0, vowels.Length - 1)];
+                    planetName += vowels[Random.Range(0, vowels.Length)];
                 }
 
-                planetName += nameParticles[Random.Range(0, nameParticles.Length - 1)];
+                planetName += nameParticles[Random.Range(0, nameParticles.Length)];
 
                 if (Random.Range(0, 100f) < 15f)
                 {
-                    planetName += vowels[Random.Range(0, vowels.Length - 1)];
+                    planetName += vowels[Random.Range(0, vowels.Length)];
                 }
             }
 
@@ -123,11 +121,11 @@ public class PlanetSpawner : MonoBehaviour
                 string[] elementChoice = new string[] { string.Empty, string.Empty };
 
                 // Keeps drawing until two different gases are picked; each is accepted with chance
-                // equal to its percent. The int range leaves the last gas out.
+                // equal to its percent.
                 while (elementChoice[1] == string.Empty)
                 {
                     float randomNumber = Random.Range(0, 100f);
-                    int randomInt = Random.Range(0, elementPercents.Length - 1);
+                    int randomInt = Random.Range(0, elementPercents.Length);
 
                     if (elementPercents[randomInt] > randomNumber && elementChoice[0] == string.Empty)
                     {
@@ -159,7 +157,7 @@ public class PlanetSpawner : MonoBehaviour
                 }
                 else if (planet.GetComponent<Planet>().atmosphereThickness > 1.5f &&
                          elementChoice[1] == elements[2] && elementChoice[0] != elements[3] &&
-                         planet.GetComponent<Planet>().atmosphereElementPercent > 40)
+                         planet.GetComponent<Planet>().atmosphereElementPercent < 60)
                 {
                     planet.GetComponent<Planet>().inhabitable = true;
 

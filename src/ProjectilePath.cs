@@ -102,11 +102,10 @@ public class ProjectilePath : MonoBehaviour
                 // decides the drag for this step.
                 if (closestPlanets[i].hasAtmosphere)
                 {
-                    // Both positions here belong to the player, so this distance is always 0 and
-                    // any planet with an atmosphere applies drag. Drag scales with mass and
+                    // Drag applies only within the atmosphere's reach of the planet. Drag scales with mass and
                     // inverse square distance, e.g. thickness 10, mass 1000, distance 50 gives 0.1
                     // * 1000 / 2500 = 0.04.
-                    if ((GetComponent<Rigidbody2D>().transform.position - transform.position).magnitude < (closestPlanets[i].atmosphere.transform.lossyScale.x * 10))
+                    if ((closestPlanets[i].transform.position - transform.position).magnitude < (closestPlanets[i].atmosphere.transform.lossyScale.x * 10))
                     {
                         GetComponent<Rigidbody2D>().drag = (closestPlanets[i].atmosphereThickness * 0.01f) * closestPlanets[i].mass / playerToPlanetVector.sqrMagnitude;
                     }
