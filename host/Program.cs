@@ -37,7 +37,7 @@ PlayerPrefs.Save();
 
 static void Run(string command, string rest)
 {
-    string[] args = rest.Split(' ', 3);
+    string[] parts = rest.Split(' ', 3);
     switch (command)
     {
         case "frames":
@@ -65,8 +65,8 @@ static void Run(string command, string rest)
             Input.Click(rest == "1" ? 1 : 0);
             break;
         case "set":
-            GameObject control = Find(args[0]);
-            string value = rest.Substring(args[0].Length).Trim();
+            GameObject control = Find(parts[0]);
+            string value = rest.Substring(parts[0].Length).Trim();
             if (control.GetComponent<Slider>() != null)
             {
                 control.GetComponent<Slider>().value = Number(value);
@@ -77,7 +77,7 @@ static void Run(string command, string rest)
             }
             break;
         case "send":
-            Find(args[0]).SendMessage(args[1], args.Length > 2 ? args[2] : null);
+            Find(parts[0]).SendMessage(parts[1], parts.Length > 2 ? parts[2] : null);
             break;
         case "show":
             Show(rest);

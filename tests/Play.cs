@@ -15,7 +15,8 @@ static class Play
                             float distance = 100, float resolution = 50)
     {
         Scenes.Register();
-        PlayerPrefs.Open(Path.GetTempFileName());
+        // Never saved, so the file stays absent and every test starts from the settings below.
+        PlayerPrefs.Open(Path.Combine(Path.GetTempPath(), "space-game-test-prefs.txt"));
         PlayerPrefs.SetFloat("WorldSize", worldSize);
         PlayerPrefs.SetFloat("NumberOfPlanets", planets);
         PlayerPrefs.SetFloat("AtmosphereChance", atmosphere);
