@@ -102,7 +102,7 @@ public class ProjectilePath : MonoBehaviour
                 // decides the drag for this step.
                 if (closestPlanets[i].hasAtmosphere)
                 {
-                    // Drag applies only within the atmosphere's reach of the planet. Drag scales with mass and
+                    // Within the atmosphere's reach of the planet, drag scales with mass and
                     // inverse square distance, e.g. thickness 10, mass 1000, distance 50 gives 0.1
                     // * 1000 / 2500 = 0.04.
                     if ((closestPlanets[i].transform.position - transform.position).magnitude < (closestPlanets[i].atmosphere.transform.lossyScale.x * 10))
