@@ -40,8 +40,9 @@ public class CameraMovement : MonoBehaviour
         {
             isFocusing = false;
             // Stops any running MoveToPosition glide so the camera goes back to following the
-            // player.
+            // player at the reset zoom.
             StopAllCoroutines();
+            isCameraMoving = false;
             zoomAmount = -150;
         }
 

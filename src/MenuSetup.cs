@@ -87,11 +87,10 @@ public class MenuSetup : MonoBehaviour
 
         float worldSizeValue = WorldSizeSlider.GetComponent<Slider>().value;
 
-        // float.Parse throws on empty or non-numeric text, so a cleared input field stops this
-        // frame's saving.
-        float atmosphereValue = float.Parse(AtmosphereChance.GetComponent<InputField>().text);
+        // A cleared or non-numeric input field keeps the chance saved last.
+        float atmosphereValue = float.TryParse(AtmosphereChance.GetComponent<InputField>().text, out float typedAtmosphere) ? typedAtmosphere : PlayerPrefs.GetFloat("AtmosphereChance");
 
-        float lifeValue = float.Parse(LifeChance.GetComponent<InputField>().text);
+        float lifeValue = float.TryParse(LifeChance.GetComponent<InputField>().text, out float typedLife) ? typedLife : PlayerPrefs.GetFloat("LifeChance");
 
         WorldSizeText.GetComponent<Text>().text = worldSizeValue.ToString();
 

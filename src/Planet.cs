@@ -58,7 +58,7 @@ public class Planet : MonoBehaviour
 
     private void OnMouseUp()
     {
-        StartCoroutine(Camera.main.GetComponent<CameraMovement>().MoveToPosition(this.gameObject,
+        Camera.main.GetComponent<CameraMovement>().StartCoroutine(Camera.main.GetComponent<CameraMovement>().MoveToPosition(this.gameObject,
                         -transform.localScale.x + -200, 10));
 
         planetInfoPanel.GetComponent<PlanetInfoPanelScript>().planet = this;

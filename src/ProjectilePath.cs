@@ -85,6 +85,9 @@ public class ProjectilePath : MonoBehaviour
     // Update the players velocity based on the 'gravity' that its velocity update applies.
     private void FixedUpdate()
     {
+        // Drag starts at 0 each step; each atmosphere the player is within adds its own.
+        GetComponent<Rigidbody2D>().drag = 0;
+
         // for every planet nearby
         for (int i = 0; i < closestPlanets.ToArray().Length; i++)
         {
@@ -98,8 +101,6 @@ public class ProjectilePath : MonoBehaviour
                 // add the force from the planet to the player rigidbody in the form of a gravity calculation.
                 GetComponent<Rigidbody2D>().AddForce(playerToPlanetVector.normalized * (closestPlanets[i].mass) / (playerToPlanetVector.sqrMagnitude));
                 
-                // Drag is written by every nearby planet in turn, so the last planet in the list
-                // decides the drag for this step.
                 if (closestPlanets[i].hasAtmosphere)
                 {
                     // Within the atmosphere's reach of the planet, drag scales with mass and
@@ -107,17 +108,9 @@ public class ProjectilePath : MonoBehaviour
                     // * 1000 / 2500 = 0.04.
                     if ((closestPlanets[i].transform.position - transform.position).magnitude < (closestPlanets[i].atmosphere.transform.lossyScale.x * 10))
                     {
-                        GetComponent<Rigidbody2D>().drag = (closestPlanets[i].atmosphereThickness * 0.01f) * closestPlanets[i].mass / playerToPlanetVector.sqrMagnitude;
-                    }
-                    else
-                    {
-                        GetComponent<Rigidbody2D>().drag = 0;
+                        GetComponent<Rigidbody2D>().drag += (closestPlanets[i].atmosphereThickness * 0.01f) * closestPlanets[i].mass / playerToPlanetVector.sqrMagnitude;
                     }
                 }
-                else
-                {
-                    GetComponent<Rigidbody2D>().drag = 0;
-                }               
             }
         }
     }

@@ -31,9 +31,7 @@ public class StarParticle : MonoBehaviour
             // if the spawn position is too close respawn it
             while ((new Vector2(transform.position.x, transform.position.y) - new Vector2(mainCam.transform.position.x, mainCam.transform.position.y)).magnitude < 300f)
             {
-                // The retry depth is measured from the camera's z, unlike the first placement, so
-                // stars placed by a retry sit at a different depth.
-                transform.position = new Vector3(mainCam.transform.position.x + Random.Range(-starRange, starRange), mainCam.transform.position.y + Random.Range(-starRange, starRange), Random.Range(zRange, -200) - mainCam.transform.position.z);
+                transform.position = new Vector3(mainCam.transform.position.x + Random.Range(-starRange, starRange), mainCam.transform.position.y + Random.Range(-starRange, starRange), Random.Range(zRange, 0));
             }
 
             transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);

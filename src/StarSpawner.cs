@@ -42,7 +42,7 @@ public class StarSpawner : MonoBehaviour
                 // while it is too close to the player, pick another location, causing the illusion that the stars never end.
                 while((new Vector2(stars[i].transform.position.x, stars[i].transform.position.y) - new Vector2(cam.transform.position.x, cam.transform.position.y)).magnitude < 250f)
                 {
-                    stars[i].transform.position = new Vector3(cam.transform.position.x + Random.Range(-starRange, starRange), cam.transform.position.y + Random.Range(-starRange, starRange), Random.Range(zRange, -200) - cam.transform.position.z);
+                    stars[i].transform.position = new Vector3(cam.transform.position.x + Random.Range(-starRange, starRange), cam.transform.position.y + Random.Range(-starRange, starRange), Random.Range(zRange, 0));
                 }
 
                 stars[i].transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);

@@ -38,13 +38,13 @@ public class JobTests
         Assert.Equal("60", Play.Get<Text>("DistanceValue").text);
         Assert.Equal(70, PlayerPrefs.GetFloat("LifeChance"));
 
-        // An emptied field throws in MenuSetup.Update; the saved chances stay and the menu goes on.
+        // An emptied field keeps the chance saved last, and the other settings are still saved.
         Play.Get<InputField>("AtmosphereChanceInput").text = "";
         Play.Get<InputField>("LifeChanceInput").text = "90";
         Vector3 start = Play.Player.position;
         Play.Frames(120);
         Assert.Equal(30, PlayerPrefs.GetFloat("AtmosphereChance"));
-        Assert.Equal(70, PlayerPrefs.GetFloat("LifeChance"));
+        Assert.Equal(90, PlayerPrefs.GetFloat("LifeChance"));
 
         // The rocket circles the menu planet, with its path of dots.
         Assert.True(Flat(start, Play.Player.position) > 10);
@@ -192,12 +192,20 @@ public class JobTests
         Planet planet = Play.Planets[1];
         Transform panel = GameObject.Find("PlanetInfoPanel").transform;
         Assert.Equal(new Vector3(0, 0, 0), panel.localScale);
+        Transform cam = GameObject.Find("Main Camera").transform;
 
+        // Reset stops a glide halfway, and the camera follows the rocket at the reset zoom.
         Input.hover = planet.gameObject;
+        Input.Click(0);
+        Play.Frames(5);
+        Input.Press("ResetCam");
+        Play.Frames(60);
+        Assert.True(Flat(cam.position, Play.Player.position) < 1);
+        Assert.Equal(-150, cam.position.z);
+
         Input.Click(0);
         Play.Frames(120);
         Assert.Equal(new Vector3(1, 1, 1), panel.localScale);
-        Transform cam = GameObject.Find("Main Camera").transform;
         Assert.True(Flat(cam.position, planet.transform.position) < 0.2f);
         Assert.Equal(-planet.transform.localScale.x - 200, cam.position.z, 3);
         Assert.Equal("Planet Name\n" + planet.name, Play.Get<Text>("PlanetNameText").text);

@@ -11,9 +11,12 @@ public class SlipTests
     [Fact]
     public void DragOnlyWithinTheAtmospheresReach()
     {
-        Play.Load("Game", planets: 1, atmosphere: 100);
+        // A second planet in range, with no atmosphere and later in the list, leaves the drag as it is.
+        Play.Load("Game", planets: 2, atmosphere: 100);
         Planet planet = Play.Planets[0];
         planet.transform.position = new Vector3(0, 300, -130);
+        Play.Planets[1].hasAtmosphere = false;
+        Play.Planets[1].transform.position = new Vector3(0, 450, -130);
         Play.Frames(70);
         Rigidbody2D rocket = Play.Get<Rigidbody2D>("Player");
         float reach = planet.atmosphere.transform.lossyScale.x * 10;
@@ -25,6 +28,11 @@ public class SlipTests
         Play.Player.position = planet.transform.position + new Vector3(reach * 0.9f, 0, 0);
         Play.Frames(2);
         Assert.True(rocket.drag > 0);
+
+        // Out of every planet's range, the drag is gone.
+        Play.Player.position = new Vector3(0, -300, -130);
+        Play.Frames(2);
+        Assert.Equal(0, rocket.drag);
     }
 
     [Fact]
