@@ -89,7 +89,7 @@ public class ProjectilePath : MonoBehaviour
         GetComponent<Rigidbody2D>().drag = 0;
 
         // for every planet nearby
-        for (int i = 0; i < closestPlanets.ToArray().Length; i++)
+        for (int i = 0; i < closestPlanets.Count; i++)
         {
             // if it is close enough
             if ((transform.position - closestPlanets[i].transform.position).magnitude < 200)
@@ -146,7 +146,7 @@ public class ProjectilePath : MonoBehaviour
         bool hitPlanet = false;
 
         Vector3 pos;
-        Vector3 tmpVelocity = new Vector3(0, 0, 0);
+        Vector3 predictedVelocity = new Vector3(0, 0, 0);
 
         // for each point
         for(int i = 0; i < circles.Length; i++)
@@ -159,7 +159,7 @@ public class ProjectilePath : MonoBehaviour
             if (i == 0)
             {
                 pos = rigid.transform.position;
-                tmpVelocity = rigid.velocity;
+                predictedVelocity = rigid.velocity;
             }
             else
             {
@@ -168,17 +168,15 @@ public class ProjectilePath : MonoBehaviour
                 pos = circles[i - 1].transform.position;
             }
             // for each planet
-            for (int p = 0; p < closestPlanets.ToArray().Length; p++)
+            for (int p = 0; p < closestPlanets.Count; p++)
             {
 
                 // create a vector from the point to the planet
                 Vector3 toPlanetVector = closestPlanets[p].transform.position - pos;
-                // Despite the name, this is the plain distance and is compared against the radius
-                // and range in world units.
-                float sqrDistance = toPlanetVector.magnitude;
+                float distance = toPlanetVector.magnitude;
 
                 // if the distance is less than the planet's radius
-                if (sqrDistance < closestPlanets[p].transform.localScale.x / 2)
+                if (distance < closestPlanets[p].transform.localScale.x / 2)
                 {
                     // try not to hit firstmost point, prevents Circle prediction wiggles
                     if (i != 0)
@@ -187,10 +185,10 @@ public class ProjectilePath : MonoBehaviour
                         circles[i].GetComponent<LineRenderer>().widthMultiplier = 0;
                     }                                            
                 } // otherwise if its close enough
-                else if (sqrDistance < 200)
+                else if (distance < 200)
                 {
                     // add the pull of the planet to the predicted velocity in the form of a gravity calculation.
-                    tmpVelocity += (Vector3)toPlanetVector.normalized * (closestPlanets[p].mass) / ((toPlanetVector.sqrMagnitude * (pathResolution)));
+                    predictedVelocity += toPlanetVector.normalized * (closestPlanets[p].mass) / ((toPlanetVector.sqrMagnitude * (pathResolution)));
                 }
             }
 
@@ -200,7 +198,7 @@ public class ProjectilePath : MonoBehaviour
             {
                 circles[i].GetComponent<LineRenderer>().widthMultiplier = 0.1f;
 
-                circles[i].transform.position = pos + tmpVelocity / pathResolution;
+                circles[i].transform.position = pos + predictedVelocity / pathResolution;
                 // A fixed z keeps the path in front of the starfield, which is placed deeper than
                 // the camera.
                 circles[i].transform.position = new Vector3(
