@@ -13,8 +13,8 @@ public class UIManager : MonoBehaviour
     // The player game object
     private GameObject player;
 
-    // Dont touch previous timescale, used for resuming the game and setting the timescale back to what it was
-    private int previousTimescale;
+    // Dont touch previous timewarp mode, used for resuming the game and setting the timewarp mode back to what it was
+    private int previousTimewarpMode;
 
     // Start is called before the first frame update
     void Start()
@@ -38,7 +38,7 @@ public class UIManager : MonoBehaviour
     {
         // find the values of the sliders
         float circleAmount = DistSlider.value;
-        float pathResolution = ResolutionSlider.GetComponent<Slider>().value;
+        float pathResolution = ResolutionSlider.value;
 
         // find the text objects and show the slider values
         GameObject.Find("ResolutionValue").GetComponent<Text>().text = ResolutionSlider.value.ToString();
@@ -60,8 +60,8 @@ public class UIManager : MonoBehaviour
         {
             // if the options panel is not currently showing.
             if (GameObject.Find("OptionsPanel").transform.localScale == new Vector3(0, 0, 0)) {
-                // set the previous time scale to the current one
-                previousTimescale = player.GetComponent<PlayerMovement>().TimewarpMode;
+                // set the previous timewarp mode to the current one
+                previousTimewarpMode = player.GetComponent<PlayerMovement>().TimewarpMode;
                 // set the timescale to paused and show the panel
                 player.GetComponent<PlayerMovement>().TimewarpMode = -1;
                 // -1 is the pause value of TimewarpMode; the earlier mode is kept so play can
@@ -71,7 +71,7 @@ public class UIManager : MonoBehaviour
             else
             {
                 // if its not, then hide the panel and resume game
-                player.GetComponent<PlayerMovement>().TimewarpMode = previousTimescale;
+                player.GetComponent<PlayerMovement>().TimewarpMode = previousTimewarpMode;
                 HidePanel("OptionsPanel");
             }
                 
@@ -94,7 +94,7 @@ public class UIManager : MonoBehaviour
     public void ResumeGame()
     {
         // Only restores the speed; the panel itself is not hidden here.
-        player.GetComponent<PlayerMovement>().TimewarpMode = previousTimescale;
+        player.GetComponent<PlayerMovement>().TimewarpMode = previousTimewarpMode;
     }
 
     // Functions to show and hide the menus
