@@ -18,7 +18,7 @@ public class Creature : MonoBehaviour
 
         StartCoroutine(JumpOccasionally(20f));
 
-        StartCoroutine(WanderAimLessly());
+        StartCoroutine(WanderAimlessly());
     }
 
     // Update is called once per frame
@@ -46,7 +46,7 @@ public class Creature : MonoBehaviour
             {
                 if ((planet.transform.position - transform.position).magnitude < planet.atmosphere.transform.lossyScale.x * 10)
                 {
-                    rigid.drag = planet.GetComponent<Planet>().atmosphereThickness * 0.01f * planet.mass / gravity.sqrMagnitude;
+                    rigid.drag = planet.atmosphereThickness * 0.01f * planet.mass / gravity.sqrMagnitude;
                 }
             }
             else
@@ -60,10 +60,10 @@ public class Creature : MonoBehaviour
     private void Jump(float force)
     {
         // Pushes straight away from the planet centre, so a hop always points "up" locally.
-        rigid.AddForce((Vector2)((transform.position - planet.transform.position).normalized * force));
+        rigid.AddForce((transform.position - planet.transform.position).normalized * force);
     }
     
-    private IEnumerator WanderAimLessly()
+    private IEnumerator WanderAimlessly()
     {
         while (true)
         {
