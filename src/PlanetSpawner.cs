@@ -237,14 +237,14 @@ public class PlanetSpawner : MonoBehaviour
         }
 
         // Done after all spawning so every planet's list and the player's path include all bodies.
-        Planet[] planets2 = FindObjectsOfType<Planet>();
+        Planet[] allPlanets = FindObjectsOfType<Planet>();
 
-        for (int i = 0; i < planets2.Length; i++)
+        for (int i = 0; i < allPlanets.Length; i++)
         {
-            planets2[i].rigidBodies = FindObjectsOfType<Rigidbody2D>();
+            allPlanets[i].rigidBodies = FindObjectsOfType<Rigidbody2D>();
         }
 
-        GameObject.Find("Player").GetComponent<ProjectilePath>().planets = planets2;
+        GameObject.Find("Player").GetComponent<ProjectilePath>().planets = allPlanets;
     }
 
     // Update is called once per frame
